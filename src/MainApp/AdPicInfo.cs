@@ -1,0 +1,6 @@
+namespace MainApp
+{
+    public class AdPicInfo
+    {
+    }
+}
