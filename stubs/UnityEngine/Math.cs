@@ -9,6 +9,7 @@ namespace UnityEngine
         public float yMin { get => y; set { float max = yMax; y = value; height = max - value; } }
         public float xMax { get => x + width; set => width = value - x; }
         public float yMax { get => y + height; set => height = value - y; }
+        public override string ToString() => $"(x:{x:F2}, y:{y:F2}, width:{width:F2}, height:{height:F2})";
     }
 
     public record struct Vector2(float x, float y)

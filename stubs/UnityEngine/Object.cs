@@ -1,8 +1,10 @@
 // Stand-in for the Unity engine's object model (UnityEngine.Object, GameObject and components),
-// with the members this project's scripts use.
+// with the members this project's scripts use. Messages are sent by name, as the engine does.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 
 namespace UnityEngine
 {
@@ -27,7 +29,12 @@ namespace UnityEngine
         {
             if (!obj) return;
             if (obj is GameObject go) go.components.ToList().ForEach(Destroy);
-            if (obj is Component component) component.gameObject.components.Remove(component);
+            if (obj is Component component)
+            {
+                component.Send("OnDisable");
+                component.Send("OnDestroy");
+                component.gameObject.components.Remove(component);
+            }
             obj.destroyed = true;
         }
 
@@ -55,6 +62,9 @@ namespace UnityEngine
             var component = Activator.CreateInstance<T>();
             component.gameObject = this;
             components.Add(component);
+            if (component is MonoBehaviour behaviour) EngineLoop.behaviours.Add(behaviour);
+            component.Send("Awake");
+            component.Send("OnEnable");
             return component;
         }
 
@@ -67,6 +77,10 @@ namespace UnityEngine
         public override string name { get => gameObject.name; set => gameObject.name = value; }
 
         public T GetComponent<T>() => gameObject.GetComponent<T>();
+
+        internal void Send(string message) =>
+            GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+                ?.Invoke(this, BindingFlags.DoNotWrapExceptions, null, null, null);
     }
 
     public class Behaviour : Component
@@ -76,6 +90,7 @@ namespace UnityEngine
 
     public class MonoBehaviour : Behaviour
     {
+        public void StartCoroutine(IEnumerator routine) => EngineLoop.Step(this, routine);
     }
 
     public class ScriptableObject : Object
