@@ -50,6 +50,7 @@ public class DynamicAssetManager : MonoSingleton<DynamicAssetManager>
     protected override void Init()
     {
         base.Init();
+        StartCoroutine(CheckReference());
     }
 
 
