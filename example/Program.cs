@@ -1,10 +1,11 @@
 // Plays the game's part: for each asset path given, one GameObject per target that DynamicAsset
-// serves, two seconds of frames, then what each target shows. Run it from a folder that holds
-// Assets/Resources/.
+// serves, two seconds of frames, then what each target shows; last, a Chartboost ad is asked for.
+// Run it from a folder that holds Assets/Resources/.
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using Spine.Unity;
+using TORVILOR;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -45,6 +46,7 @@ foreach (var asset in assets)
     UnityEngine.Object.Destroy(asset.gameObject);
 }
 Console.WriteLine(DynamicAssetManager.Instance.LogStatusInfo());
+WJAdUtils.ShowChartboost(WJAdUtils.ChartboostLevel.LEVEL_RESUME);
 
 void Show(string path, string target, Action<GameObject> addTarget)
 {

@@ -2,6 +2,8 @@
 // project's scripts use. Logs print to the console and reach Application.logMessageReceived.
 using System;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 
 namespace UnityEngine
 {
@@ -30,12 +32,17 @@ namespace UnityEngine
 
     public class AndroidJavaClass
     {
-        private readonly string className;
+        private readonly Type type;
 
-        public AndroidJavaClass(string className) { this.className = className; }
+        // Finds the class of that full name among the loaded assemblies; with none, the call fails
+        // as it does off a device.
+        public AndroidJavaClass(string className)
+        {
+            type = AppDomain.CurrentDomain.GetAssemblies().Select(assembly => assembly.GetType(className))
+                .FirstOrDefault(found => found != null) ?? throw new Exception("JNI: class not found: " + className);
+        }
 
-        // There is no Java VM off a device.
         public void CallStatic(string methodName, params object[] args) =>
-            throw new Exception("JNI: no Java class " + className + " off a device");
+            type.GetMethod(methodName, BindingFlags.Public | BindingFlags.Static).Invoke(null, args);
     }
 }
