@@ -38,7 +38,7 @@ foreach (var asset in assets)
         Image image => Describe(image.sprite),
         SpriteRenderer renderer => Describe(renderer.sprite),
         MeshRenderer renderer when renderer.GetComponent<SkeletonRenderer>() is SkeletonRenderer skeleton =>
-            "override " + Describe(skeleton.CustomMaterialOverride.Values.Single()),
+            "override " + Describe(skeleton.CustomMaterialOverride.Values.SingleOrDefault()),
         MeshRenderer renderer => Describe(renderer.sharedMaterials[0]),
         Material material => Describe(material),
         _ => "nothing",
