@@ -87,8 +87,16 @@ public class DynamicAsset : MonoBehaviour
                 Debug.LogError("Missing Path: " + assetData.name, assetData);
                 return;
             }
-            currentPath = assetData.path;
+            // currentPath names the texture this component holds a reference to. The previous
+            // load's reference is given back once the new one is taken, in play mode only, as in
+            // OnDestroy.
+            string heldPath = currentPath;
             mTexture= DynamicAssetManager.Instance.GetTexture(assetData.path, textureWriteEnable,name);
+            currentPath = mTexture ? assetData.path : null;
+            if (Application.isPlaying && heldPath != null)
+            {
+                DynamicAssetManager.Instance.RemoveTexture(heldPath, textureWriteEnable);
+            }
         }
     }
 
@@ -233,8 +241,8 @@ public class DynamicAsset : MonoBehaviour
 
     }
     /// <summary>
-    /// Gives back one reference, in play mode only. If nothing was loaded, currentPath is null and
-    /// the manager logs a missing key.
+    /// Gives back one reference, in play mode only. If none is held, as when nothing was loaded or
+    /// the load failed, currentPath is null and the manager logs a missing key.
     /// </summary>
     protected virtual void OnDestroy()
     {

@@ -66,6 +66,24 @@ public class DynamicAssetTests
     }
 
     [Fact]
+    public void ReloadsHoldOneReferenceAndAPathChangeReleasesTheOldOne()
+    {
+        var image = new GameObject("image").AddComponent<Image>();
+        var asset = Show(image.gameObject, "tex/green");
+        EngineLoop.RunFrame(0.5f);
+        EngineLoop.RunFrame(0.5f);
+        var small = asset.mainTexture;
+        Assert.Equal(48, small.width);
+
+        asset.assetData.path = "tex/blue";
+        EngineLoop.RunFrame(0.5f);
+        Assert.False(small);
+        var blue = asset.mainTexture;
+        Object.Destroy(image.gameObject);
+        Assert.False(blue);
+    }
+
+    [Fact]
     public void EmptyPathAndMissingAssetShowWhiteAndBytesPathChangesNothing()
     {
         var logs = Logs.Capture();
