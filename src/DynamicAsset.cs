@@ -176,9 +176,10 @@ public class DynamicAsset : MonoBehaviour
                 var newMat = UnityEngine.Object.Instantiate(mOriginalMat);
                 newMat.SetTexture(nameId, mainTexture);
                 // Add throws on an existing key, so any earlier override for this material is
-                // dropped first.
+                // dropped first, and the copy made for it destroyed.
                 if (mSkeleton.CustomMaterialOverride.ContainsKey(mOriginalMat))
                 {
+                    UnityEngine.Object.DestroyImmediate(mSkeleton.CustomMaterialOverride[mOriginalMat]);
                     mSkeleton.CustomMaterialOverride.Remove(mOriginalMat);
                 }
                 mSkeleton.CustomMaterialOverride.Add(mOriginalMat, newMat);

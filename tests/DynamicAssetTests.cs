@@ -45,6 +45,7 @@ public class DynamicAssetTests
         scriptAsset.LoadTexture();
 
         EngineLoop.RunFrame(0.5f);
+        var firstCopy = skeleton.CustomMaterialOverride[atlas];
         EngineLoop.RunFrame(0.5f);
         var texture = imageAsset.mainTexture;
         Assert.Equal((256, 128), (texture.width, texture.height));
@@ -57,6 +58,7 @@ public class DynamicAssetTests
         Assert.Equal("atlas(Clone)", copy.name);
         Assert.Same(texture, copy.mainTexture);
         Assert.Null(atlas.mainTexture);
+        Assert.False(firstCopy);
         Assert.Same(texture, scriptMaterial.mainTexture);
 
         foreach (var go in new[] { image.gameObject, spriteRenderer.gameObject, mesh.gameObject, spine, script.gameObject })

@@ -38,6 +38,8 @@ namespace UnityEngine
             obj.destroyed = true;
         }
 
+        public static void DestroyImmediate(Object obj) => Destroy(obj);
+
         public static T Instantiate<T>(T original) where T : Object
         {
             var copy = (T)original.Clone();
