@@ -204,7 +204,10 @@ public class DynamicAsset : MonoBehaviour
                 //目标材质
                 if (target != null)
                 {
-                    prevTex = m.GetTexture(nameId);
+                    // Only the first load keeps the original, so Revert does not restore a texture
+                    // that an earlier load set.
+                    if (prevTex == null)
+                        prevTex = m.GetTexture(nameId);
                     //替换材质
                     m.SetTexture(nameId, mainTexture);
                 }

@@ -40,9 +40,7 @@ public class DynamicAssetTests
         scriptMaterial.SetTexture("_MainTex", oldTexture);
         var script = new GameObject("script").AddComponent<SetTextureScript>();
         script.materials = new[] { scriptMaterial };
-        var scriptAsset = Show(script.gameObject, "tex/red");
-        scriptAsset.autoLoad = false;
-        scriptAsset.LoadTexture();
+        Show(script.gameObject, "tex/red");
 
         EngineLoop.RunFrame(0.5f);
         var firstCopy = skeleton.CustomMaterialOverride[atlas];
