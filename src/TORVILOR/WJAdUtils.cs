@@ -26,8 +26,10 @@ namespace TORVILOR{
 		
 		private static void CallAction_Void(int actiontype, string param = "")
         {
-            AndroidJavaClass adJSBridgeCls = new AndroidJavaClass("com.torvilor.jni.AdUtils");
-            adJSBridgeCls.CallStatic("android_call_action_void", actiontype, param);
+            using (AndroidJavaClass adJSBridgeCls = new AndroidJavaClass("com.torvilor.jni.AdUtils"))
+            {
+                adJSBridgeCls.CallStatic("android_call_action_void", actiontype, param);
+            }
         }
 		
 	}

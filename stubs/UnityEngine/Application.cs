@@ -30,7 +30,7 @@ namespace UnityEngine
         public static void LogError(object message, Object context = null) => Application.Log(message, LogType.Error);
     }
 
-    public class AndroidJavaClass
+    public class AndroidJavaClass : IDisposable
     {
         private readonly Type type;
 
@@ -44,5 +44,10 @@ namespace UnityEngine
 
         public void CallStatic(string methodName, params object[] args) =>
             type.GetMethod(methodName, BindingFlags.Public | BindingFlags.Static).Invoke(null, args);
+
+        // Holds no native reference to release.
+        public void Dispose()
+        {
+        }
     }
 }
