@@ -291,8 +291,8 @@ public class DynamicAsset : MonoBehaviour
     {
         if (prevTex != null && target != null)
         {
-            if(target is Material idom)
-                idom.SetTexture(nameId, prevTex);
+            if(target is Material mat)
+                mat.SetTexture(nameId, prevTex);
         }
     }
 }
