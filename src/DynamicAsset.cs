@@ -227,8 +227,7 @@ public class DynamicAsset : MonoBehaviour
         {
             return null;
         }
-        var spr = spriteInfo.CreateSprite(mTexture, forceReload);
-        return spr;
+        return spriteInfo.CreateSprite(mTexture, forceReload);
     }
 
 
